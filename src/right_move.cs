@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Holding this button pushes the tagged Player right through its Rigidbody2D.
+/// </summary>
+public class right_move : MonoBehaviour,IEventSystemHandler{
+
+
+	public GameObject character;
+	public Animator anim;
+
+	bool buttonHeld;
+	public float maxSpeed = 10f;
+
+	void Start(){
+		// Takes the first object tagged Player and replaces any character set in the Inspector.
+		character = GameObject.FindWithTag("Player");
+	}
+
+	public void pressed(BaseEventData eventData){
+		
+		transform.eulerAngles = new Vector2(0,0);
+		buttonHeld = true;
+		
+	}
+	
+	public void notpressed(BaseEventData eventData){
+		buttonHeld = false;
+	}
+	
+	public void Update(){
+		
+		
+		
+		if(buttonHeld){
+			
+			Debug.Log ("click");
+			
+			// Assigning the whole velocity sets the vertical part to 0 every frame the button is
+			// held.
+			character.GetComponent<Rigidbody2D>().velocity = Vector3.right* maxSpeed;
+			GetComponent<Animator>().Play ("run");
+			
+			
+			
+		}
+		else{
+			
+			Debug.Log ("not click");
+			
+		}
+	}
+}
