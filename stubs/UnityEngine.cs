@@ -26,14 +26,12 @@ namespace UnityEngine {
 
 	public class GameObject {
 		public static List<GameObject> all = new List<GameObject> ();
-		public string name;
 		public string tag = "Untagged";
 		public bool activeSelf = true;
 		public List<Component> components = new List<Component> ();
 		public Transform transform;
 
 		public GameObject (string name) {
-			this.name = name;
 			transform = AddComponent<Transform> ();
 			all.Add (this);
 		}
