@@ -37,9 +37,8 @@ public class right_move : MonoBehaviour,IEventSystemHandler{
 			
 			Debug.Log ("click");
 			
-			// Assigning the whole velocity sets the vertical part to 0 every frame the button is
-			// held.
-			character.GetComponent<Rigidbody2D>().velocity = Vector3.right* maxSpeed;
+			Rigidbody2D rig = character.GetComponent<Rigidbody2D>();
+			rig.velocity = new Vector2(maxSpeed, rig.velocity.y);
 			GetComponent<Animator>().Play ("run");
 			
 			

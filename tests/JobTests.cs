@@ -147,12 +147,13 @@ public class JobTests {
 
 	[Fact]
 	public void HoldButtonsPushThePlayer () {
+		Hero.rig.velocity = new Vector2 (0, 3);
 		Run ("left_move.pressed", "frames 1");
-		Assert.Equal (new Vector2 (-10, 0), Hero.rig.velocity);
+		Assert.Equal (new Vector2 (-10, 3), Hero.rig.velocity);
 		Assert.Equal (180, Example.hero.transform.eulerAngles.y);
 		Assert.Equal ("run", Example.hero.GetComponent<Animator> ().played);
 		Run ("left_move.notpressed", "right_move.pressed", "frames 1");
-		Assert.Equal (new Vector2 (10, 0), Hero.rig.velocity);
+		Assert.Equal (new Vector2 (10, 3), Hero.rig.velocity);
 		Assert.Equal (0, Example.hero.transform.eulerAngles.y);
 		Hero.rig.velocity = new Vector2 (0, 0);
 		Run ("right_move.notpressed", "frames 1");
