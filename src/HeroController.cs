@@ -113,7 +113,7 @@ public class HeroController : MonoBehaviour {
 			// With OldTime 2 the hero stays stunned for about 2 seconds, then the timer is reset
 			// for the next stun.
 			if (Timer <=0) {
-				StartCoroutine (Example ());
+				StartCoroutine (ShowRespawnImage ());
 				PosRespawn ();
 				Timer = OldTime;
 			}
@@ -270,7 +270,7 @@ public class HeroController : MonoBehaviour {
 		transform.position=new Vector2(SpawnPoint.transform.position.x,SpawnPoint.transform.position.y);
 	}
 	
-	IEnumerator Example() {
+	IEnumerator ShowRespawnImage() {
 		respawnImage.gameObject.SetActive (true);
 		yield return new WaitForSeconds (5);
 		respawnImage.gameObject.SetActive (false);
